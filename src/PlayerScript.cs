@@ -305,12 +305,11 @@ public class PlayerScript : MonoBehaviour {
 		}
 
 		
-		// Dive adds the same upward force as a jump; the dive flag is not cleared here, so extra
-		// physics steps within one frame each add force.
+		// Dive adds the same upward force as a jump, once, like the jump above.
 		if (dive) {
 			r.AddForce (new Vector2 (0f, m_JumpForce));
 
-			jump = false;
+			dive = false;
 		}
 
 		//Moving left or right

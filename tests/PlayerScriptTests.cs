@@ -97,6 +97,8 @@ public class PlayerScriptTests {
 	public void Dive() {
 		Assert.Equal(new List<string> { "dive" }, s.Step("S D LeftShift"));
 		Assert.False(p.anim.GetBool("grounded"));
+		// A slow frame: two physics steps before the next Update still dive once.
+		p.gameObject.SendMessage("FixedUpdate");
 		s.Step("");
 		Assert.Equal(p.m_JumpForce * Time.fixedDeltaTime, velocity.y);
 	}
