@@ -186,9 +186,8 @@ public class PlayerScript : MonoBehaviour {
 
 				// Movement only follows the roll while the "<characterName>_crouch_roll" state is
 				// playing; otherwise crouching holds speed at 0.
-				AnimatorStateInfo aniStateInfo = anim.GetCurrentAnimatorStateInfo(0);
 				//Test if character animation is playing rolling
-				if(aniStateInfo.IsName(characterName + "_crouch_roll")){
+				if(anim.GetCurrentAnimatorStateInfo(0).IsName(characterName + "_crouch_roll")){
 					//Sets current speed to be moving backwards
 					currentSpeed = -1;
 				}
